@@ -11,7 +11,7 @@ namespace LMControlV3
     /// </summary>
     class ModuleControl
     {
-        LMControlV3.comm.Communicator comm;
+        LMControlV3.comm.ICommunicator comm;
         
         LMControlV3.comm.CommSettings cs;
         
@@ -21,7 +21,7 @@ namespace LMControlV3
         /// </summary>
         public ModuleControl()
         {
-            comm = new LMControlV3.comm.Communicator();
+            comm = new LMControlV3.comm.LMProg();
             cs = new comm.CommSettings();
         }
 
@@ -95,22 +95,11 @@ namespace LMControlV3
                     // The read-config command of the first module is sent for the whole group;
                     // every module in a group is assumed to answer that same command.
                     byte[] b = comm.sendReceive(refModule.readConfigCommandByte(), wait);
-                    int module_id;
-                    // In half duplex the sent command byte comes back first, so the module ID sits
-                    // at index 1 instead of 0.
-                    if (refModule.isHalfDuplex())
-                    {
-                        //we got a echo as well
-                        if (b.Length < 2)
-                            continue;
-                        module_id = b[1];
-                    }
-                    else
-                    {
-                        if (b.Length < 1)
-                            continue;
-                        module_id = b[0];
-                    }
+                    // The link has already dropped a half-duplex echo, so the module ID is the
+                    // first byte in both modes.
+                    if (b.Length < 1)
+                        continue;
+                    int module_id = b[0];
                     Console.WriteLine("Trying Module with id: " + module_id);
                     //still conecting the answer to an object means success!, also return after success
                     try
@@ -172,7 +161,7 @@ namespace LMControlV3
             try
             {
                 fillCommSettings(comPort, m, cs);
-                comm.openPort(cs);
+                comm.openPort(cs, m);
             }
             catch (LMControlV3.comm.CommException e)
             {

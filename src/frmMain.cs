@@ -99,6 +99,8 @@ namespace LMControlV3
             modulePool.addModule(new LM5Nano());
             modulePool.addModule(new LM6());
             modulePool.addModule(new SQ1());
+            modulePool.addModule(new LM7Plus500());
+            modulePool.addModule(new LM7Plus700());
         }
 
         private void enableButtons()

@@ -260,7 +260,7 @@ namespace LMControlV3.gui {
             }
         }
 
-        private int getPulseFromModule() {
+        internal static int getPulseFromModule(ModuleInterface modInterface) {
             byte[] recv = modInterface.executeCommand(cmd_getPulse);
             if (recv.Length < 3) {
                 throw new ModuleException("No Answer");
@@ -273,7 +273,7 @@ namespace LMControlV3.gui {
 
         private void cmdReadPulse_Click(object sender, EventArgs e) {
             try {
-                int num = getPulseFromModule();
+                int num = getPulseFromModule(modInterface);
                 // A reading outside the definition's range is reported as no pulse, and numPulse
                 // keeps its value.
                 if (num < def.minRX() || num > def.maxRX()) {

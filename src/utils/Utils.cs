@@ -123,5 +123,23 @@ namespace LMControlV3.utils
             value -= min;
             return Utils.percentInt(gw, value);
         }        
+
+        /// <summary>
+        /// DLE followed by a command number starts a programmer command, so every DLE inside the
+        /// data is sent twice.
+        /// </summary>
+        public static byte[] escapeData(byte[] data, int dle)
+        {
+            List<byte> l = new List<byte>();
+            foreach (byte b in data)
+            {
+                l.Add(b);
+                if (b == dle)
+                {
+                    l.Add(b);
+                }
+            }
+            return l.ToArray();
+        }
     }
 }

@@ -1,0 +1,12 @@
+using System;
+
+namespace LMControlV3
+{
+    public class GUIException : Exception
+    {
+        public GUIException(String message)
+            : base(message)
+        {
+        }
+    }
+}
