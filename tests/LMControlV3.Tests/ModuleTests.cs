@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using LMControlV3;
 using LMControlV3.modules;
@@ -14,6 +15,40 @@ namespace LMControlV3.Tests
             {
                 Assert.Equal(m.getConfigLen(), new LM_DataModel_v1((LM_Definition_v1)m).getRaw().Length);
             }
+        }
+
+        [Fact]
+        public void KsqAndBeaconModelsGiveBackTheirBytes()
+        {
+            Random rand = new Random(7);
+            foreach (LM5 m in new LM5[] { new LM7Plus500(), new LM6() })
+            {
+                byte[] raw = new byte[m.getConfigLen()];
+                rand.NextBytes(raw);
+                Assert.Equal(raw, new LM_DataModel_v1(raw, m).getRaw());
+            }
+        }
+
+        [Fact]
+        public void VerifyContentRefusesEachBrokenRule()
+        {
+            LM_DataModel_v1 model = new LM_DataModel_v1(new LM5());
+            model.verifyContent();
+
+            model.delay = 31;
+            Assert.Equal("Delay had to be between 0 and 30 seconds", Assert.Throws<ModelContentException>(() => model.verifyContent()).Message);
+
+            model.delay = 30;
+            model.modecount = 3;
+            model.norx_mode = 3;
+            Assert.Equal("Invalid No-RX mode", Assert.Throws<ModelContentException>(() => model.verifyContent()).Message);
+
+            model.norx_mode = 2;
+            model.pulses[0] = 1000;
+            model.pulses[1] = 1049;
+            Assert.Throws<ModelContentException>(() => model.verifyContent());
+            model.pulses[1] = 1050;
+            model.verifyContent();
         }
     }
 }

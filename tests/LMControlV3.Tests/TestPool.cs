@@ -1,15 +1,33 @@
+using System.Reflection;
+using Xunit;
+
+// The windows and the module pool's static forms are shared, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LMControlV3.Tests
 {
     static class TestPool
     {
+        const BindingFlags ANY = BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance;
+
         /// <summary>
         /// The module pool exactly as frmMain fills it.
         /// </summary>
         public static ModulePool create()
         {
             frmMain f = new frmMain();
-            typeof(frmMain).GetMethod("fillModulePool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).Invoke(f, null);
-            return (ModulePool)typeof(frmMain).GetField("modulePool", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(f);
+            call(f, "fillModulePool");
+            return get<ModulePool>(f, "modulePool");
+        }
+
+        public static T get<T>(object o, string field)
+        {
+            return (T)o.GetType().GetField(field, ANY).GetValue(o);
+        }
+
+        public static object call(object o, string method, params object[] args)
+        {
+            return o.GetType().GetMethod(method, ANY).Invoke(o, args);
         }
     }
 }
