@@ -1,3 +1,7 @@
+// Each test class builds a frmMain; WinForms under Mono crashes (SIGSEGV in pango) when two
+// threads do that at once, so the test classes run one after the other.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LMControlV3.Tests
 {
     static class TestPool
