@@ -393,6 +393,10 @@ namespace LMControlV3.gui {
             }
         }
 
+        private void numDelay_ValueChanged(object sender, EventArgs e) {
+            model.delay = (byte)numDelay.Value;
+        }
+
         private void numPulse_ValueChanged(object sender, EventArgs e) {
             Console.WriteLine("RX Value Changed");
             saveRXPulse();
@@ -470,6 +474,14 @@ namespace LMControlV3.gui {
         }
 
         private void cmdInsertBefore_Click(object sender, EventArgs e) {
+            insertSelectedCommand(0);
+        }
+
+        private void cmdInsertAfter_Click(object sender, EventArgs e) {
+            insertSelectedCommand(1);
+        }
+
+        private void insertSelectedCommand(int offset) {
             int ix = getSelectedCommandIndex();
             if (ix < 0) {
                 return;
@@ -483,9 +495,8 @@ namespace LMControlV3.gui {
             if (newCmd == null) {
                 return;
             }
-            // Inserting at the selected index puts the new command before the selected one and
-            // shifts the selection down by one.
-            seq.commands.Insert(ix, newCmd);
+            // Offset 0 puts the new command before the selected one, offset 1 after it.
+            seq.commands.Insert(ix + offset, newCmd);
             fillProgramList();
         }
 
@@ -772,6 +783,7 @@ namespace LMControlV3.gui {
             this.cmdInsertAfter.TabIndex = 21;
             this.cmdInsertAfter.Text = "Insert after";
             this.cmdInsertAfter.UseVisualStyleBackColor = true;
+            this.cmdInsertAfter.Click += new System.EventHandler(this.cmdInsertAfter_Click);
             // 
             // cmdInsertBefore
             // 
@@ -992,6 +1004,7 @@ namespace LMControlV3.gui {
             this.numDelay.Name = "numDelay";
             this.numDelay.Size = new System.Drawing.Size(78, 20);
             this.numDelay.TabIndex = 16;
+            this.numDelay.ValueChanged += new System.EventHandler(this.numDelay_ValueChanged);
             // 
             // label6
             // 

@@ -716,9 +716,8 @@ namespace LMControlV3.shared
             }
             private int count()
             {
-                // Only the low 4 bits are read, although getDataFromGUI stores the whole count in
-                // the low byte.
-                return (byte)(argument & 0xf);
+                // The count fills the whole low byte, as getDataFromGUI stores it.
+                return (byte)(argument & 0xff);
             }
 
             public override string text()
