@@ -7,23 +7,14 @@ using LMControlV3.modules;
 using LMControlV3.shared;
 using Xunit;
 
-// Forms built on two test threads at once crash Mono's text drawing (pango), so the test
-// classes run one after another.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace LMControlV3.Tests
 {
     public class SQTests
     {
-        static T field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         static void pressOK(SQ_Command dlg)
         {
             dlg.Show();
-            field<Button>(dlg, "cmdOK").PerformClick();
+            TestPool.get<Button>(dlg, "cmdOK").PerformClick();
             Assert.Equal(DialogResult.OK, dlg.DialogResult);
         }
 
@@ -54,7 +45,7 @@ namespace LMControlV3.Tests
         {
             SQ_Gui gui = new SQ_Gui();
             gui.showConfig(new SQ1(), null);
-            field<NumericUpDown>(gui, "numDelay").Value = 12;
+            TestPool.get<NumericUpDown>(gui, "numDelay").Value = 12;
             Assert.Equal(12, gui.giveConfig()[0]);
         }
 
@@ -63,8 +54,8 @@ namespace LMControlV3.Tests
         {
             ServoCMD cmd = ServoCMD.createCommand(1);
             SQ_Command dlg = new SQ_Command(cmd, new SQ1(), null);
-            field<NumericUpDown>(dlg, "numVal1").Value = 1500;
-            field<ComboBox>(dlg, "cmbVal3").SelectedIndex = 3; // "Fast"
+            TestPool.get<NumericUpDown>(dlg, "numVal1").Value = 1500;
+            TestPool.get<ComboBox>(dlg, "cmbVal3").SelectedIndex = 3; // "Fast"
             pressOK(dlg);
             Assert.Equal(0x9664, cmd.arg());
         }
@@ -74,7 +65,7 @@ namespace LMControlV3.Tests
         {
             ServoCMD cmd = ServoCMD.createCommand(6);
             SQ_Command dlg = new SQ_Command(cmd, new SQ1(), null);
-            field<NumericUpDown>(dlg, "numVal2").Value = 20;
+            TestPool.get<NumericUpDown>(dlg, "numVal2").Value = 20;
             pressOK(dlg);
             Assert.Equal("LOOP Line 1 (20 times)", cmd.text());
         }

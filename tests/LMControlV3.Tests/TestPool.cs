@@ -1,7 +1,8 @@
 using System.Reflection;
 using Xunit;
 
-// The windows and the module pool's static forms are shared, so the tests run one at a time.
+// The module windows are static and shared, and forms built on two test threads at once crash
+// Mono's text drawing, so the tests run one at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace LMControlV3.Tests
