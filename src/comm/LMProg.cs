@@ -61,7 +61,8 @@ namespace LMControlV3.comm
         {
             count = Math.Min(count, serial.BytesToRead);
             byte[] buffer = new byte[count];
-            serial.Read(buffer, 0, count);
+            // Mono's Read waits for input even for a count of 0, so it is called only with data.
+            if (count > 0) serial.Read(buffer, 0, count);
         }
 
         public byte[] sendReceive(byte[] output, int delay) 
@@ -84,7 +85,7 @@ namespace LMControlV3.comm
 
                 // Only the bytes received within the delay are returned. The result can be empty.
                 byte[] response = new byte[serial.BytesToRead];
-                serial.Read(response, 0, response.Length);
+                if (response.Length > 0) serial.Read(response, 0, response.Length);
 
                 return response;
             }

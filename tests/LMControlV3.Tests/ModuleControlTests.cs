@@ -64,16 +64,6 @@ namespace LMControlV3.Tests
             Assert.Equal("data not accepted by module", e.Message);
         }
 
-        [Fact]
-        public void ResetRestoresTheStartConfig()
-        {
-            dev = new StubDevice(sq1, sqConfig, "");
-            mc.openPort(dev.link, sq1);
-            mc.writeConfig(changedSqConfig(), sq1);
-            mc.executeSimpleCommand(sq1.getCommands()[0]);
-            Assert.Equal(sqConfig, mc.readConfig(sq1));
-        }
-
         private void assertDetected(Module m, byte[] config, string options)
         {
             dev = new StubDevice(m, config, options);

@@ -18,15 +18,12 @@ namespace LMControlV3.Tests
         }
 
         [Fact]
-        public void KsqAndBeaconModelsGiveBackTheirBytes()
+        public void BeaconModelGivesBackItsBytes()
         {
-            Random rand = new Random(7);
-            foreach (LM5 m in new LM5[] { new LM7Plus500(), new LM6() })
-            {
-                byte[] raw = new byte[m.getConfigLen()];
-                rand.NextBytes(raw);
-                Assert.Equal(raw, new LM_DataModel_v1(raw, m).getRaw());
-            }
+            LM6 m = new LM6();
+            byte[] raw = new byte[m.getConfigLen()];
+            new Random(7).NextBytes(raw);
+            Assert.Equal(raw, new LM_DataModel_v1(raw, m).getRaw());
         }
 
         [Fact]

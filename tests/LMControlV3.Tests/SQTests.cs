@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using System.Windows.Forms;
 using LMControlV3.gui;
 using LMControlV3.modules;
@@ -9,8 +11,118 @@ using Xunit;
 
 namespace LMControlV3.Tests
 {
-    public class SQTests
+    public class SQTests : MainWindowTest
     {
+        /// <summary>
+        /// Opens the port for the SQ1 stand-in and downloads its config, as a user does.
+        /// </summary>
+        SQ_Gui download(string options)
+        {
+            start(options, "Sequencer SQ1");
+            get<ToolStripButton>("cmdPortOpen").PerformClick();
+            get<ToolStripButton>("cmdReadConfig").PerformClick();
+            return (SQ_Gui)f.getModule().getGUI();
+        }
+
+        static SQ_Gui shown()
+        {
+            SQ_Gui gui = new SQ_Gui();
+            gui.showConfig(new SQ1(), null);
+            gui.Show();
+            return gui;
+        }
+
+        static void click(Form gui, string button)
+        {
+            TestPool.get<Button>(gui, button).PerformClick();
+        }
+
+        [Fact]
+        public void TakeCurrentStoresTheModulesPulse()
+        {
+            SQ_Gui gui = download("--pulse 1500");
+            click(gui, "cmdReadPulse");
+            Assert.Equal(1500, new SQ_DataModel_v1(new SQ1(), gui.giveConfig()).sequences[0].pulse);
+        }
+
+        [Fact]
+        public void SilentModuleGivesNoAnswerInsteadOfHanging()
+        {
+            download("");
+            Task<int> ask = Task.Run(() => SQ_Gui.getPulseFromModule(f));
+            Assert.Equal(0, Task.WaitAny(new Task[] { ask }, 5000));
+            Assert.Equal("No Answer", Assert.IsType<ModuleException>(ask.Exception.InnerException).Message);
+        }
+
+        [Fact]
+        public void RunNowAndEmgStopAreAcknowledged()
+        {
+            SQ_Gui gui = download("");
+            click(gui, "button3");
+            click(gui, "button4");
+            // A NAK, a bad packet or no reply would replace the download's message with an error.
+            Assert.Equal("Config received", message());
+        }
+
+        [Fact]
+        public void ProgramEditsInsertMoveDeleteAndStopAt16()
+        {
+            SQ_Gui gui = shown();
+            ListBox commands = TestPool.get<ListBox>(gui, "lstCommands");
+            ListView program = TestPool.get<ListView>(gui, "lstProgram");
+            // List rows 4, 6 and 7 are STOP, SW ON and SW OFF, which need no parameter dialog.
+            string stop = ServoCMD.createCommand(5).text(), on = ServoCMD.createCommand(7).text(), off = ServoCMD.createCommand(8).text();
+            Action<int, int, string> edit = (command, row, button) =>
+            {
+                commands.SelectedIndex = command;
+                program.SelectedIndices.Clear();
+                if (row >= 0) program.Items[row].Selected = true;
+                click(gui, button);
+            };
+            Func<string[]> texts = () => program.Items.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+
+            edit(4, -1, "cmdAddCommand");
+            edit(6, 0, "cmdInsertBefore");
+            edit(7, 0, "cmdInsertAfter");
+            Assert.Equal(new[] { on, off, stop }, texts());
+            edit(0, 0, "button2");
+            edit(0, 2, "button1");
+            Assert.Equal(new[] { off, stop, on }, texts());
+            TestPool.answer("Yes");
+            edit(0, 0, "cmdDeleteCommand");
+            Assert.Equal(new[] { stop, on }, texts());
+
+            for (int i = 2; i < 16; i++)
+            {
+                edit(4, -1, "cmdAddCommand");
+            }
+            TestPool.answer("OK");
+            edit(4, -1, "cmdAddCommand");
+            Assert.Equal(16, texts().Length);
+            gui.Dispose();
+        }
+
+        [Fact]
+        public void ProfileIsAddedByNameRemovedAndTheFirstCleared()
+        {
+            SQ_Gui gui = shown();
+            ComboBox profiles = TestPool.get<ComboBox>(gui, "cmbPresets");
+            TestPool.answer("OK", "Crane");
+            click(gui, "cmdAddProfile");
+            Assert.Equal("Crane", profiles.Text);
+
+            TestPool.answer("Yes");
+            click(gui, "cmdDeleteProfile");
+            Assert.DoesNotContain("Crane", SQ_Presets.getInstance().getPresetList());
+
+            profiles.SelectedIndex = 0;
+            SQ_Presets.getInstance().setServoName(0, "Boom");
+            TestPool.answer("Yes");
+            click(gui, "cmdDeleteProfile");
+            Assert.Equal("A", SQ_Presets.getInstance().servoname(0));
+            gui.Dispose();
+        }
+
         static void pressOK(SQ_Command dlg)
         {
             dlg.Show();

@@ -9,7 +9,7 @@ namespace LMControlV3.Tests
     /// Runs stubs/lm_device.py on a temporary link path, starting from the given config saved as a
     /// .lmc image by the program itself. Dispose stops it.
     /// </summary>
-    sealed class StubDevice : IDisposable
+    public sealed class StubDevice : IDisposable
     {
         public readonly string link;
         private readonly string image;
