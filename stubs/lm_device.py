@@ -1,7 +1,10 @@
 #!/usr/bin/env python3
 # Stand-in for a light module (LM5, LM5-Nano, ...) or the SQ1 servo sequencer on the serial
 # line: a plain memory module on a pseudo-terminal, not a rebuild of any firmware.
-# It answers the protocol as the program defines it (see DESIGN.md, "The serial protocol").
+# It answers the protocol as the program defines it: read, write and commands in
+# src/ModuleControl.cs (readConfig, writeConfig, executeSimpleCommand) with the bytes from
+# src/modules/LM5.cs and src/modules/SQ1.cs, RX pulse (142) and Run Now (141) in src/gui/SQ_Gui.cs,
+# the half-duplex echo in src/comm/LMProg.cs.
 #   python3 stubs/lm_device.py <link-path> <image.lmc> [--pulse N] [--echo]
 import argparse
 import os

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.IO.Ports;
-using System.Linq;
 using System.Windows.Forms;
 
 using LMControlV3.gui;
@@ -160,7 +159,12 @@ namespace LMControlV3.modules
 
         public virtual string[] outputNames()
         {
-            return Enumerable.Range(1, outputCount()).Select(i => "Out " + i).ToArray();
+            string[] names = new string[outputCount()];
+            for (int i = 0; i < names.Length; i++)
+            {
+                names[i] = "Out " + (i + 1);
+            }
+            return names;
         }
 
         public virtual Color[] outputColors()
