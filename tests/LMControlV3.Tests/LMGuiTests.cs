@@ -5,7 +5,7 @@ using Xunit;
 
 namespace LMControlV3.Tests
 {
-    public class LMGuiTests
+    public class LMGuiTests : MainWindowTest
     {
         /// <summary>
         /// A config that passes verifyContent and differs from the defaults in every block.
@@ -58,6 +58,23 @@ namespace LMControlV3.Tests
             // The first list is the No-RX mode; mode 3 is above the single mode in use.
             m.getGUI().Controls.OfType<ComboBox>().First().SelectedIndex = 2;
             Assert.Equal("Invalid No-RX mode", Assert.ThrowsAny<GUIException>(() => m.giveConfig()).Message);
+        }
+
+        [Fact]
+        public void TakeCurrentStoresThePulseOfItsModeWhereTheModuleCanReadIt()
+        {
+            LM5 m = new LM4v3();
+            start(null, "LM4 v3");
+            dev = new StubDevice(m, new LM_DataModel_v1(m).getRaw(), "--pulse 1000");
+            get<ToolStripComboBox>("cmbComPort").Text = dev.link;
+            get<ToolStripButton>("cmdPortOpen").PerformClick();
+            get<ToolStripButton>("cmdReadConfig").PerformClick();
+            f.getModule().getGUI().Controls.OfType<Button>().First().PerformClick();
+            Assert.Equal(1000, new LM_DataModel_v1(f.getModule().giveConfig(), m).pulses[0]);
+
+            LM5 nano = new LM5Nano();
+            nano.showConfig(null);
+            Assert.Empty(nano.getGUI().Controls.OfType<Button>());
         }
     }
 }

@@ -123,13 +123,10 @@ namespace LMControlV3.Tests
         {
             if (f != null)
             {
-                // The module windows are static and outlive this window, as in the program.
-                foreach (Form c in f.MdiChildren)
-                {
-                    c.Hide();
-                    c.MdiParent = null;
-                }
-                f.Dispose();
+                // The window is only hidden: disposing it would dispose the module windows, which
+                // are static and shown in the next main window, as the program has only one.
+                f.Hide();
+                TestPool.get<ModuleControl>(f, "mod").closePort();
                 f = null;
             }
             if (dev != null)
