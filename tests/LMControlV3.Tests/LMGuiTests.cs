@@ -64,12 +64,7 @@ namespace LMControlV3.Tests
         public void TakeCurrentStoresThePulseOfItsModeWhereTheModuleCanReadIt()
         {
             LM5 m = new LM4v3();
-            start(null, "LM4 v3");
-            dev = new StubDevice(m, new LM_DataModel_v1(m).getRaw(), "--pulse 1000");
-            get<ToolStripComboBox>("cmbComPort").Text = dev.link;
-            get<ToolStripButton>("cmdPortOpen").PerformClick();
-            get<ToolStripButton>("cmdReadConfig").PerformClick();
-            f.getModule().getGUI().Controls.OfType<Button>().First().PerformClick();
+            download("--pulse 1000", "LM4 v3", m, new LM_DataModel_v1(m).getRaw()).Controls.OfType<Button>().First().PerformClick();
             Assert.Equal(1000, new LM_DataModel_v1(f.getModule().giveConfig(), m).pulses[0]);
 
             LM5 nano = new LM5Nano();

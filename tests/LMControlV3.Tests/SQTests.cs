@@ -13,15 +13,9 @@ namespace LMControlV3.Tests
 {
     public class SQTests : MainWindowTest
     {
-        /// <summary>
-        /// Opens the port for the SQ1 stand-in and downloads its config, as a user does.
-        /// </summary>
         SQ_Gui download(string options)
         {
-            start(options, "Sequencer SQ1");
-            get<ToolStripButton>("cmdPortOpen").PerformClick();
-            get<ToolStripButton>("cmdReadConfig").PerformClick();
-            return (SQ_Gui)f.getModule().getGUI();
+            return (SQ_Gui)download(options, "Sequencer SQ1", new SQ1(), sqConfig);
         }
 
         static SQ_Gui shown()

@@ -96,17 +96,34 @@ namespace LMControlV3.Tests
         /// </summary>
         protected frmMain start(string options, string module)
         {
+            return start(options, module, new LMControlV3.modules.SQ1(), sqConfig);
+        }
+
+        protected frmMain start(string options, string module, LMControlV3.modules.Module device, byte[] config)
+        {
             Dispose();
             f = new frmMain();
             f.Show();
             if (options != null)
             {
-                dev = new StubDevice(new LMControlV3.modules.SQ1(), sqConfig, options);
+                dev = new StubDevice(device, config, options);
                 TestPool.get<ToolStripComboBox>(f, "cmbComPort").Text = dev.link;
             }
             ToolStripComboBox modules = TestPool.get<ToolStripComboBox>(f, "cmbModules");
             modules.SelectedIndex = modules.Items.IndexOf(module);
             return f;
+        }
+
+        /// <summary>
+        /// Opens the port for the device's stand-in and downloads its config, as a user does;
+        /// returns the module's window.
+        /// </summary>
+        protected Form download(string options, string module, LMControlV3.modules.Module device, byte[] config)
+        {
+            start(options, module, device, config);
+            get<ToolStripButton>("cmdPortOpen").PerformClick();
+            get<ToolStripButton>("cmdReadConfig").PerformClick();
+            return f.getModule().getGUI();
         }
 
         protected T get<T>(string field)
