@@ -471,9 +471,8 @@ namespace LMControlV3
         {
             try
             {
-                // new DateTime() is always the minimum value, so its millisecond part is 0 and the
-                // seed never changes between runs.
-                DateTime time = new DateTime();
+                // The millisecond part of the current time seeds the test config.
+                DateTime time = DateTime.Now;
                 int milli = time.Millisecond;
                 Random rand = new Random(milli);
                 byte[] testConf = new byte[m.getConfigLen()];

@@ -366,6 +366,11 @@ namespace LMControlV3
 
                 byte[] config = amc.config;
                 Module m = amc.m;
+                // The module type is locked while the port is open, as enableButtons describes.
+                if (mod.portIsOpen() && m != getSelectedModule())
+                {
+                    throw new GUIException("Close the port to load a config for " + m.getName());
+                }
             
                 showConfigWindow(m, config);
                 // The window is opened before the combo changes, so module_selected runs while
@@ -603,20 +608,38 @@ namespace LMControlV3
                 System.Media.SystemSounds.Beep.Play();
                 statusStrip1.BackColor = Color.OrangeRed;
                 tmrTest.Stop();
+                if (testClosePort)
+                {
+                    mod.closePort();
+                    showPortState();
+                }
             }
         }
 
         /// <summary>
         /// Unlike readConfig, this does not select the module in the combo or fill the commands
-        /// menu; exceptions from detection are not caught here.
+        /// menu.
         /// </summary>
         private void cmdAutoModule_Click(object sender, EventArgs e)
         {
-            ModuleDetectionResult res = mod.detectModule(cmbComPort.Text, modulePool);
-            currentModule= res.foundModule;
-            showConfigWindow(currentModule, res.config);
-            showSuccess("Config received");
-            saveSettings();
+            try
+            {
+                ModuleDetectionResult res = mod.detectModule(cmbComPort.Text, modulePool);
+                // The open window is closed while currentModule still names its module.
+                closeConfigWindow();
+                currentModule= res.foundModule;
+                showConfigWindow(currentModule, res.config);
+                showSuccess("Config received");
+                saveSettings();
+            }
+            catch (ModuleException mex)
+            {
+                showError(mex.Message);
+            }
+            catch (GUIException gex)
+            {
+                showError(gex.Message);
+            }
             showPortState();
         }
 

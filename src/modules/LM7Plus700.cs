@@ -9,8 +9,8 @@ namespace LMControlV3.modules
         public LM7Plus700()
         {
             // Two KSQ channels, map 3 (channels 0 and 1), with a table from 14 to 700 mA in 14 mA
-            // steps.
-            ksq = new LMControlV3.shared.LM_Variable_KSQInfo(2, 3, 14, 700, 35);
+            // steps (50 entries).
+            ksq = new LMControlV3.shared.LM_Variable_KSQInfo(2, 3, 14, 700, 50);
         }
 
         public override string getName()

@@ -10,8 +10,7 @@ namespace LMControlV3.shared
         private byte ksqMap;
 
         /// <summary>
-        /// Steps from minCurrentmA upward by maxCurrentmA/stepCount. There must be no more entries
-        /// than stepCount, or the array write overruns.
+        /// Steps from minCurrentmA upward by maxCurrentmA/stepCount, at most stepCount entries.
         /// </summary>
         private void createPWMTable(int minCurrentmA, int maxCurrentmA, int stepCount)
         {
@@ -27,7 +26,7 @@ namespace LMControlV3.shared
 
             // For 700 mA and 50 steps the increment is 14, giving 14..700 mA, exactly 50 entries.
             // At 14 mA the PWM is round(5.1) = 5 and the label is "2 % (14 mA)".
-            for (int mA = minCurrentmA; mA <= maxCurrentmA ; mA+= incrementmA)
+            for (int mA = minCurrentmA; mA <= maxCurrentmA && index < stepCount; mA+= incrementmA)
             {
                 pwm = (byte)Math.Round(A * mA);
                 pwmValues[index] = (byte)pwm;
@@ -42,7 +41,7 @@ namespace LMControlV3.shared
         {
             this.ksqCount = ksqCount;
             this.ksqMap = ksqMap;
-            createPWMTable(minCurrentmA, maxCurrentmA, 50);
+            createPWMTable(minCurrentmA, maxCurrentmA, stepCount);
         }
 
         public int count()

@@ -44,9 +44,8 @@ namespace LMControlV3.shared
 
         public byte[] getBytes(int nr)
         {
-            // bitcount / 8 truncates, so a bitcount that is not a multiple of 8 loses its trailing
-            // bits.
-            return stringToBytes(seqs[nr], bitcount / 8);
+            // Rounded up, so a bitcount that is not a multiple of 8 keeps its trailing bits.
+            return stringToBytes(seqs[nr], (bitcount + 7) / 8);
         }
 
         private static byte[] stringToBytes(string s, int bytecount)
@@ -56,7 +55,7 @@ namespace LMControlV3.shared
             int strParsed = 0;            
             char[] cA = s.ToCharArray();            
             // Bits are packed MSB first. When the string runs out in the middle of a byte, the
-            // inner loop stops and that byte is left unshifted, so its bits stay low-aligned.
+            // inner loop stops and that byte is shifted up, so its bits stay high-aligned.
             for (int i = 0; i < seq.Length; i++)
             {
                 curByte = 0;
@@ -72,6 +71,7 @@ namespace LMControlV3.shared
                     strParsed++;
                     if (strParsed > cA.Length - 1)
                     {
+                        curByte <<= 7 - j;
                         break;
                     }
                 }

@@ -68,8 +68,15 @@ namespace LMControlV3.shared
                 // serializable type.
                 bf.Binder = new PresetBinder();
                 System.IO.Stream fs = new System.IO.FileStream("sq_presets.sqp", System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
-                SQ_Presets sqsp = (SQ_Presets)bf.Deserialize(fs);
-                fs.Close();
+                SQ_Presets sqsp;
+                try
+                {
+                    sqsp = (SQ_Presets)bf.Deserialize(fs);
+                }
+                finally
+                {
+                    fs.Close();
+                }
                 // The instance is replaced only after a full successful read, so a partial read
                 // never becomes current.
                 instance = sqsp;
@@ -192,12 +199,16 @@ namespace LMControlV3.shared
 
         /// <summary>
         /// Removing the last remaining preset leaves currentIx at -1, after which every per-preset
-        /// call throws. Removing a preset before the current one shifts the list without moving
-        /// currentIx, so a different preset becomes active.
+        /// call throws. Removing a preset before the current one moves currentIx with the list, so
+        /// the same preset stays active.
         /// </summary>
         public void deletePreset(int ix)
         {
             preset.RemoveAt(ix);
+            if (ix < currentIx)
+            {
+                currentIx--;
+            }
             if (currentIx >= preset.Count)
             {
                 currentIx = preset.Count-1;
@@ -572,10 +583,9 @@ namespace LMControlV3.shared
             public string pulseToString(int pulse)
             {
                 ServoPos sp = findPos(pulse);
-                if (sp!=null)
+                // A position stored without a name shows as its pulse.
+                if (sp!=null && sp.name!=null)
                 {
-                    // Returns the stored name, which can be null when the position was stored
-                    // without a name.
                     return sp.name;
                 }
                 else

@@ -67,17 +67,16 @@ namespace LMControlV3.shared
 
         public void removeCommand(int ix)
         {
-            if (ix < 0 || ix >= def.maxCommandsPerSequence())
+            if (ix < 0 || ix >= commands.Count)
             {
                 throw new IndexOutOfRangeException("Tried to remove item " + ix + " from list");
             }
-            // Shifts later entries down by one. The list length is not changed, so the last entry
-            // stays duplicated. Indexing up to the maximum slot count requires the list to be that
-            // full.
-            for (int j = ix; j < def.maxCommandsPerSequence()-1; j++)
+            // Shifts later entries down by one, then drops the last one.
+            for (int j = ix; j < commands.Count-1; j++)
             { 
                 commands[j] = commands[j+1];
             }   
+            commands.RemoveAt(commands.Count-1);
         }
 
         public override string ToString()

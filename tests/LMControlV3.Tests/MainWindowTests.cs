@@ -111,10 +111,31 @@ namespace LMControlV3.Tests
             TestPool.call(f, "cmdPortOpenMouseDown", null, new MouseEventArgs(MouseButtons.Middle, 1, 0, 0, 0));
             Button find = get<Button>("cmdAutoModule");
             Assert.True(find.Visible);
+            get<ToolStripComboBox>("cmbComPort").Text = dev.link + ".missing";
+            find.PerformClick();
+            Assert.Null(f.getModule());
+            Assert.Equal(Color.DarkRed, get<ToolStripStatusLabel>("lblMessage").ForeColor);
+
+            get<ToolStripComboBox>("cmbComPort").Text = dev.link;
             find.PerformClick();
             Assert.IsType<SQ1>(f.getModule());
             Assert.True(f.getModule().getGUI().Visible);
             Assert.Equal(sqConfig, f.getModule().giveConfig());
+        }
+
+        [Fact]
+        public void OpenFileForAnotherModuleIsRefusedWhileThePortIsOpen()
+        {
+            start("", "Sequencer SQ1");
+            get<ToolStripButton>("cmdPortOpen").PerformClick();
+            string file = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lmc");
+            new ModuleControl().saveConfigToFile(new LM_DataModel_v1(new LM5Nano()).getRaw(), new LM5Nano(), file);
+            TestPool.answer("Open", file);
+            get<ToolStripButton>("cmdLoad").PerformClick();
+            System.IO.File.Delete(file);
+            Assert.Null(f.getModule());
+            Assert.Equal("Sequencer SQ1", get<ToolStripComboBox>("cmbModules").Text);
+            Assert.Equal("Close the port to load a config for LM5-Nano v2", message());
         }
     }
 }

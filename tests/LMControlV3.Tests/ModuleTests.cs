@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using LMControlV3;
 using LMControlV3.modules;
+using LMControlV3.shared;
 using Xunit;
 
 namespace LMControlV3.Tests
@@ -46,6 +47,25 @@ namespace LMControlV3.Tests
             Assert.Throws<ModelContentException>(() => model.verifyContent());
             model.pulses[1] = 1050;
             model.verifyContent();
+        }
+
+        [Fact]
+        public void KSQTableHoldsItsStepCount()
+        {
+            string[] names = new LM7Plus700().ksqInfo().currentNames();
+            Assert.Equal(50, names.Length);
+            Assert.Equal("2 % (14 mA)", names[0]);
+            Assert.Equal("100 % (700 mA)", names[49]);
+            // From 0 mA the steps up to the maximum are one more than the table holds.
+            Assert.Equal(25, new LM_Variable_KSQInfo(2, 3, 0, 500, 25).currentNames().Length);
+        }
+
+        [Fact]
+        public void UserSequenceKeepsBitsBeyondWholeBytes()
+        {
+            LightSequences seqs = new LightSequences(1, 12);
+            seqs.setSequence(0, "101100111011");
+            Assert.Equal(new byte[] { 0xB3, 0xB0 }, seqs.getBytes(0));
         }
     }
 }

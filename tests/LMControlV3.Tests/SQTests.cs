@@ -94,6 +94,12 @@ namespace LMControlV3.Tests
             edit(4, -1, "cmdAddCommand");
             Assert.Equal(16, texts().Length);
             gui.Dispose();
+
+            ServoSequence seq = new ServoSequence(new SQ1());
+            seq.commands.Add(ServoCMD.createCommand(7));
+            seq.commands.Add(ServoCMD.createCommand(8));
+            seq.removeCommand(0);
+            Assert.Equal(new[] { off }, seq.commands.Select(c => c.text()));
         }
 
         [Fact]
@@ -115,6 +121,18 @@ namespace LMControlV3.Tests
             click(gui, "cmdDeleteProfile");
             Assert.Equal("A", SQ_Presets.getInstance().servoname(0));
             gui.Dispose();
+
+            // A position stored without a name shows its pulse in the command text.
+            SQ_Presets.getInstance().storePos(2, 1500, null);
+            Assert.Contains("1500 µS", ServoCMD.createCommand(0x12, 0x9664).text());
+            // Removing a profile before the active one keeps that one active.
+            int n = SQ_Presets.getInstance().getPresetList().Length;
+            SQ_Presets.getInstance().createPreset("Crane");
+            SQ_Presets.getInstance().createPreset("Plane");
+            SQ_Presets.getInstance().createPreset("Boat");
+            SQ_Presets.getInstance().selectPreset(n + 1);
+            SQ_Presets.getInstance().deletePreset(n);
+            Assert.Equal("Plane", SQ_Presets.getInstance().getPresetList()[SQ_Presets.getInstance().currentPresetIx()]);
         }
 
         static void pressOK(SQ_Command dlg)

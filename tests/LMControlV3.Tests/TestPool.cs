@@ -30,8 +30,8 @@ namespace LMControlV3.Tests
         }
 
         /// <summary>
-        /// Answers the next modal box the way a user would: types the text into its text box, if
-        /// one is given, and clicks the button with the caption.
+        /// Answers the next modal box the way a user would: types the text into its text box (a
+        /// file dialog's name box), if one is given, and clicks the button with the caption.
         /// </summary>
         public static void answer(string button, string text = null)
         {
@@ -45,7 +45,7 @@ namespace LMControlV3.Tests
                     t.Stop();
                     foreach (Control c in f.Controls)
                     {
-                        if (c is TextBox && text != null) c.Text = text;
+                        if ((c is TextBox || c is ComboBox) && text != null) c.Text = text;
                     }
                     foreach (Control c in f.Controls)
                     {
