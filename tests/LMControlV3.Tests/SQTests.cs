@@ -43,7 +43,7 @@ namespace LMControlV3.Tests
         public void SilentModuleGivesNoAnswerInsteadOfHanging()
         {
             download("");
-            Task<int> ask = Task.Run(() => SQ_Gui.getPulseFromModule(f));
+            Task<int> ask = Task.Factory.StartNew(() => SQ_Gui.getPulseFromModule(f), TaskCreationOptions.LongRunning);
             Assert.Equal(0, Task.WaitAny(new Task[] { ask }, 5000));
             Assert.Equal("No Answer", Assert.IsType<ModuleException>(ask.Exception.InnerException).Message);
         }
