@@ -625,10 +625,8 @@ namespace LMControlV3
             try
             {
                 ModuleDetectionResult res = mod.detectModule(cmbComPort.Text, modulePool);
-                // The open window is closed while currentModule still names its module.
-                closeConfigWindow();
-                currentModule= res.foundModule;
-                showConfigWindow(currentModule, res.config);
+                // showConfigWindow hides the open window before it sets currentModule.
+                showConfigWindow(res.foundModule, res.config);
                 showSuccess("Config received");
                 saveSettings();
             }
