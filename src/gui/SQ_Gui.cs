@@ -37,9 +37,9 @@ namespace LMControlV3.gui {
         private Label label6;
         private Label label4;
         private ComboBox cmbSeqCount;
-        private Button button2;
-        private Button button1;
-        private Button button3;
+        private Button cmdMoveDown;
+        private Button cmdMoveUp;
+        private Button cmdRunNow;
         private Button cmdEditCommand;
         private Button cmdDeleteCommand;
         private ListBox lstCommands;
@@ -59,7 +59,7 @@ namespace LMControlV3.gui {
         private GroupBox groupBox4;
         private RadioButton rdoLastLine;
         private RadioButton rdoBegin;
-        private Button button4;
+        private Button cmdEmgStop;
         private CheckBox chkNoRX;
         public SQ_Gui() {
 
@@ -317,10 +317,6 @@ namespace LMControlV3.gui {
         
         
 
-        private void cmdAddCommand_Click(object sender, EventArgs e) {
-            
-        }
-
         private void editCommand() {
            
             LMControlV3.shared.ServoCMD cmd = getSelectedCommand();
@@ -368,7 +364,7 @@ namespace LMControlV3.gui {
 
 
 
-        private void button3_Click(object sender, EventArgs e) {
+        private void cmdRunNow_Click(object sender, EventArgs e) {
             int ix = getCurrentSeqIndex();
             byte[] content = new byte[] {
                 (byte)ix,
@@ -469,7 +465,7 @@ namespace LMControlV3.gui {
             addSelectedCommand();
         }
 
-        private void button4_Click(object sender, EventArgs e) {
+        private void cmdAddCommand_Click(object sender, EventArgs e) {
             addSelectedCommand();
         }
 
@@ -500,7 +496,7 @@ namespace LMControlV3.gui {
             fillProgramList();
         }
 
-        private void button1_Click(object sender, EventArgs e) {
+        private void cmdMoveUp_Click(object sender, EventArgs e) {
             int ix = getSelectedCommandIndex();
             // Returns when nothing is selected (-1) or the first row is selected, since there is
             // no row above to swap with.
@@ -622,13 +618,13 @@ namespace LMControlV3.gui {
             fillProgramList();
         }
 
-        private void button4_Click_1(object sender, EventArgs e) {
+        private void cmdEmgStop_Click(object sender, EventArgs e) {
             // Emergency stop is sent as a standalone command, independent of the configuration
             // being edited.
             modInterface.executeStandaloneCommand(LMControlV3.modules.SQ1.cmd_emg);
         }
 
-        private void button2_Click(object sender, EventArgs e) {
+        private void cmdMoveDown_Click(object sender, EventArgs e) {
             int ix = getSelectedCommandIndex();
             if (ix < 0) {
                 return;
@@ -693,11 +689,11 @@ namespace LMControlV3.gui {
             this.cmdAddCommand = new System.Windows.Forms.Button();
             this.lstCommands = new System.Windows.Forms.ListBox();
             this.label1 = new System.Windows.Forms.Label();
-            this.button3 = new System.Windows.Forms.Button();
+            this.cmdRunNow = new System.Windows.Forms.Button();
             this.label7 = new System.Windows.Forms.Label();
             this.cmbCurrentSeq = new System.Windows.Forms.ComboBox();
-            this.button2 = new System.Windows.Forms.Button();
-            this.button1 = new System.Windows.Forms.Button();
+            this.cmdMoveDown = new System.Windows.Forms.Button();
+            this.cmdMoveUp = new System.Windows.Forms.Button();
             this.cmdEditCommand = new System.Windows.Forms.Button();
             this.cmdDeleteCommand = new System.Windows.Forms.Button();
             this.label3 = new System.Windows.Forms.Label();
@@ -725,7 +721,7 @@ namespace LMControlV3.gui {
             this.groupBox4 = new System.Windows.Forms.GroupBox();
             this.rdoLastLine = new System.Windows.Forms.RadioButton();
             this.rdoBegin = new System.Windows.Forms.RadioButton();
-            this.button4 = new System.Windows.Forms.Button();
+            this.cmdEmgStop = new System.Windows.Forms.Button();
             this.grpSequence.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.numPulse)).BeginInit();
             this.groupBox1.SuspendLayout();
@@ -744,11 +740,11 @@ namespace LMControlV3.gui {
             this.grpSequence.Controls.Add(this.cmdAddCommand);
             this.grpSequence.Controls.Add(this.lstCommands);
             this.grpSequence.Controls.Add(this.label1);
-            this.grpSequence.Controls.Add(this.button3);
+            this.grpSequence.Controls.Add(this.cmdRunNow);
             this.grpSequence.Controls.Add(this.label7);
             this.grpSequence.Controls.Add(this.cmbCurrentSeq);
-            this.grpSequence.Controls.Add(this.button2);
-            this.grpSequence.Controls.Add(this.button1);
+            this.grpSequence.Controls.Add(this.cmdMoveDown);
+            this.grpSequence.Controls.Add(this.cmdMoveUp);
             this.grpSequence.Controls.Add(this.cmdEditCommand);
             this.grpSequence.Controls.Add(this.cmdDeleteCommand);
             this.grpSequence.Controls.Add(this.label3);
@@ -805,7 +801,7 @@ namespace LMControlV3.gui {
             this.cmdAddCommand.TabIndex = 19;
             this.cmdAddCommand.Text = "Add";
             this.cmdAddCommand.UseVisualStyleBackColor = true;
-            this.cmdAddCommand.Click += new System.EventHandler(this.button4_Click);
+            this.cmdAddCommand.Click += new System.EventHandler(this.cmdAddCommand_Click);
             // 
             // lstCommands
             // 
@@ -826,15 +822,15 @@ namespace LMControlV3.gui {
             this.label1.TabIndex = 10;
             this.label1.Text = "Current Sequence";
             // 
-            // button3
+            // cmdRunNow
             // 
-            this.button3.Location = new System.Drawing.Point(411, 22);
-            this.button3.Name = "button3";
-            this.button3.Size = new System.Drawing.Size(78, 23);
-            this.button3.TabIndex = 16;
-            this.button3.Text = "Run Now";
-            this.button3.UseVisualStyleBackColor = true;
-            this.button3.Click += new System.EventHandler(this.button3_Click);
+            this.cmdRunNow.Location = new System.Drawing.Point(411, 22);
+            this.cmdRunNow.Name = "cmdRunNow";
+            this.cmdRunNow.Size = new System.Drawing.Size(78, 23);
+            this.cmdRunNow.TabIndex = 16;
+            this.cmdRunNow.Text = "Run Now";
+            this.cmdRunNow.UseVisualStyleBackColor = true;
+            this.cmdRunNow.Click += new System.EventHandler(this.cmdRunNow_Click);
             // 
             // label7
             // 
@@ -860,25 +856,25 @@ namespace LMControlV3.gui {
             this.cmbCurrentSeq.TabIndex = 9;
             this.cmbCurrentSeq.SelectedIndexChanged += new System.EventHandler(this.cmbCurrentSeq_SelectedIndexChanged);
             // 
-            // button2
+            // cmdMoveDown
             // 
-            this.button2.Location = new System.Drawing.Point(547, 182);
-            this.button2.Name = "button2";
-            this.button2.Size = new System.Drawing.Size(49, 23);
-            this.button2.TabIndex = 15;
-            this.button2.Text = "Down";
-            this.button2.UseVisualStyleBackColor = true;
-            this.button2.Click += new System.EventHandler(this.button2_Click);
+            this.cmdMoveDown.Location = new System.Drawing.Point(547, 182);
+            this.cmdMoveDown.Name = "cmdMoveDown";
+            this.cmdMoveDown.Size = new System.Drawing.Size(49, 23);
+            this.cmdMoveDown.TabIndex = 15;
+            this.cmdMoveDown.Text = "Down";
+            this.cmdMoveDown.UseVisualStyleBackColor = true;
+            this.cmdMoveDown.Click += new System.EventHandler(this.cmdMoveDown_Click);
             // 
-            // button1
+            // cmdMoveUp
             // 
-            this.button1.Location = new System.Drawing.Point(547, 139);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(49, 23);
-            this.button1.TabIndex = 14;
-            this.button1.Text = "Up";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.cmdMoveUp.Location = new System.Drawing.Point(547, 139);
+            this.cmdMoveUp.Name = "cmdMoveUp";
+            this.cmdMoveUp.Size = new System.Drawing.Size(49, 23);
+            this.cmdMoveUp.TabIndex = 14;
+            this.cmdMoveUp.Text = "Up";
+            this.cmdMoveUp.UseVisualStyleBackColor = true;
+            this.cmdMoveUp.Click += new System.EventHandler(this.cmdMoveUp_Click);
             // 
             // cmdEditCommand
             // 
@@ -1179,24 +1175,24 @@ namespace LMControlV3.gui {
             this.rdoBegin.UseVisualStyleBackColor = true;
             this.rdoBegin.CheckedChanged += new System.EventHandler(this.rdoBegin_CheckedChanged);
             // 
-            // button4
+            // cmdEmgStop
             // 
-            this.button4.BackColor = System.Drawing.Color.Red;
-            this.button4.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.button4.Location = new System.Drawing.Point(680, 447);
-            this.button4.Name = "button4";
-            this.button4.Size = new System.Drawing.Size(96, 24);
-            this.button4.TabIndex = 21;
-            this.button4.Text = "EMG-&STOP";
-            this.button4.UseVisualStyleBackColor = false;
-            this.button4.Click += new System.EventHandler(this.button4_Click_1);
+            this.cmdEmgStop.BackColor = System.Drawing.Color.Red;
+            this.cmdEmgStop.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.cmdEmgStop.Location = new System.Drawing.Point(680, 447);
+            this.cmdEmgStop.Name = "cmdEmgStop";
+            this.cmdEmgStop.Size = new System.Drawing.Size(96, 24);
+            this.cmdEmgStop.TabIndex = 21;
+            this.cmdEmgStop.Text = "EMG-&STOP";
+            this.cmdEmgStop.UseVisualStyleBackColor = false;
+            this.cmdEmgStop.Click += new System.EventHandler(this.cmdEmgStop_Click);
             // 
             // SQ_Gui
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(788, 483);
-            this.Controls.Add(this.button4);
+            this.Controls.Add(this.cmdEmgStop);
             this.Controls.Add(this.groupBox4);
             this.Controls.Add(this.grpProfile);
             this.Controls.Add(this.groupBox3);

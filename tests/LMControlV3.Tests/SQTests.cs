@@ -52,8 +52,8 @@ namespace LMControlV3.Tests
         public void RunNowAndEmgStopAreAcknowledged()
         {
             SQ_Gui gui = download("");
-            click(gui, "button3");
-            click(gui, "button4");
+            click(gui, "cmdRunNow");
+            click(gui, "cmdEmgStop");
             // A NAK, a bad packet or no reply would replace the download's message with an error.
             Assert.Equal("Config received", message());
         }
@@ -79,8 +79,8 @@ namespace LMControlV3.Tests
             edit(6, 0, "cmdInsertBefore");
             edit(7, 0, "cmdInsertAfter");
             Assert.Equal(new[] { on, off, stop }, texts());
-            edit(0, 0, "button2");
-            edit(0, 2, "button1");
+            edit(0, 0, "cmdMoveDown");
+            edit(0, 2, "cmdMoveUp");
             Assert.Equal(new[] { off, stop, on }, texts());
             TestPool.answer("Yes");
             edit(0, 0, "cmdDeleteCommand");
