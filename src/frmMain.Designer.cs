@@ -56,7 +56,7 @@ namespace LMControlV3
             this.lblMessage = new System.Windows.Forms.ToolStripStatusLabel();
             this.tmrMessage = new System.Windows.Forms.Timer(this.components);
             this.toolTip1 = new System.Windows.Forms.ToolTip(this.components);
-            this.button1 = new System.Windows.Forms.Button();
+            this.cmdTest = new System.Windows.Forms.Button();
             this.tmrTest = new System.Windows.Forms.Timer(this.components);
             this.cmdAutoModule = new System.Windows.Forms.Button();
             this.mainStrip.SuspendLayout();
@@ -284,16 +284,16 @@ namespace LMControlV3
             this.tmrMessage.Interval = 2500;
             this.tmrMessage.Tick += new System.EventHandler(this.tmrMessage_Tick);
             // 
-            // button1
+            // cmdTest
             // 
-            this.button1.Location = new System.Drawing.Point(764, 32);
-            this.button1.Name = "button1";
-            this.button1.Size = new System.Drawing.Size(75, 23);
-            this.button1.TabIndex = 4;
-            this.button1.Text = "&Test";
-            this.button1.UseVisualStyleBackColor = true;
-            this.button1.Visible = false;
-            this.button1.Click += new System.EventHandler(this.button1_Click);
+            this.cmdTest.Location = new System.Drawing.Point(764, 32);
+            this.cmdTest.Name = "cmdTest";
+            this.cmdTest.Size = new System.Drawing.Size(75, 23);
+            this.cmdTest.TabIndex = 4;
+            this.cmdTest.Text = "&Test";
+            this.cmdTest.UseVisualStyleBackColor = true;
+            this.cmdTest.Visible = false;
+            this.cmdTest.Click += new System.EventHandler(this.cmdTest_Click);
             // 
             // tmrTest
             // 
@@ -317,7 +317,7 @@ namespace LMControlV3
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(905, 621);
             this.Controls.Add(this.cmdAutoModule);
-            this.Controls.Add(this.button1);
+            this.Controls.Add(this.cmdTest);
             this.Controls.Add(this.statusStrip1);
             this.Controls.Add(this.mainStrip);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
@@ -363,7 +363,7 @@ namespace LMControlV3
         private System.Windows.Forms.ToolTip toolTip1;
         private System.Windows.Forms.ToolStripButton cmdNew;
         private System.Windows.Forms.ToolStripSeparator toolStripSeparator9;
-        private System.Windows.Forms.Button button1;
+        private System.Windows.Forms.Button cmdTest;
         private System.Windows.Forms.Timer tmrTest;
         private System.Windows.Forms.Button cmdAutoModule;
        

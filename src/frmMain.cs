@@ -228,7 +228,7 @@ namespace LMControlV3
             if (cmbComPort.Text.Equals("TEST"))
             {
                 loadSettings();
-                button1.Visible = true;
+                cmdTest.Visible = true;
             }
             else { fillComPorts(); }
           
@@ -529,7 +529,7 @@ namespace LMControlV3
         /// With the port closed, the test opens it first and closes it again at the end; with it
         /// open, the test starts at READ and leaves the port open.
         /// </summary>
-        private void button1_Click(object sender, EventArgs e)
+        private void cmdTest_Click(object sender, EventArgs e)
         {
             if (mod.portIsOpen())
             {
@@ -553,7 +553,7 @@ namespace LMControlV3
         {
             if (e.Button == MouseButtons.Middle)
             {
-                button1.Visible = true;
+                cmdTest.Visible = true;
                 cmdAutoModule.Visible = true;
             }
         }

@@ -41,7 +41,7 @@ namespace LMControlV3.Tests
             start(null, "LM5");
             get<ToolStripComboBox>("cmbComPort").Text = "TEST";
             get<ToolStripButton>("cmdRefreshPorts").PerformClick();
-            Assert.True(get<Button>("button1").Visible);
+            Assert.True(get<Button>("cmdTest").Visible);
         }
 
         [Fact]
@@ -97,7 +97,7 @@ namespace LMControlV3.Tests
             // Refresh brought back the saved port and module, so both are chosen again.
             get<ToolStripComboBox>("cmbComPort").Text = dev.link;
             get<ToolStripComboBox>("cmbModules").SelectedIndex = 5;
-            get<Button>("button1").PerformClick();
+            get<Button>("cmdTest").PerformClick();
             TestPool.waitFor(() => message() == "Test OK" || get<StatusStrip>("statusStrip1").BackColor == Color.OrangeRed, 20000);
             Assert.Equal("Test OK", message());
             Assert.Equal(Color.LightGreen, get<StatusStrip>("statusStrip1").BackColor);
