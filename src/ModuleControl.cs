@@ -40,13 +40,13 @@ namespace LMControlV3
         /// </summary>
         private int findMaxDelay(List<modules.Module> l)
         {
-            int lowest = Int16.MinValue;
+            int highest = Int16.MinValue;
             foreach (modules.Module m in l)
             {
-                if (m.getConfigIODelayMs() > lowest)
-                    lowest = m.getConfigIODelayMs();
+                if (m.getConfigIODelayMs() > highest)
+                    highest = m.getConfigIODelayMs();
             }
-            return lowest;
+            return highest;
         }
 
         /// <summary>
@@ -75,14 +75,14 @@ namespace LMControlV3
             }
 
             //loop all groups of modules
-            foreach (List<modules.Module> gre in grp.Values)
+            foreach (List<modules.Module> group in grp.Values)
             {
                 Console.WriteLine("Trying group");
                 //from here on o an error is counted as Com Error, result: group couldn't communicate
                 try
                 {
                     //use a reference module-object to form the communication settings for the whole group
-                    modules.Module refModule = gre[0];
+                    modules.Module refModule = group[0];
                     //close the port if its open
                     if (portIsOpen())
                     {
@@ -91,7 +91,7 @@ namespace LMControlV3
                     //open the port with the given settings of the current module
                     openPort(comPort, refModule);
                     //find the maximum delay of the group-members to wait
-                    int wait = findMaxDelay(gre);
+                    int wait = findMaxDelay(group);
                     // The read-config command of the first module is sent for the whole group;
                     // every module in a group is assumed to answer that same command.
                     byte[] b = comm.sendReceive(refModule.readConfigCommandByte(), wait);
@@ -285,7 +285,7 @@ namespace LMControlV3
                 packConfigData(data, m);
                 // The send-config command byte goes in front of the checksummed frame and is not
                 // covered by the checksum.
-                data.Insert(0, m.sendCondfigCommandByte());
+                data.Insert(0, m.sendConfigCommandByte());
                 // Uses a fixed 1200 ms wait, not the module's own config I/O delay.
                 byte[] b = comm.sendReceive(data.ToArray(), 1200);
                 if (b.Length == 0)

@@ -208,10 +208,10 @@ namespace LMControlV3
             System.Media.SystemSounds.Beep.Play();
         }
 
-        private void showSuccess(String err)
+        private void showSuccess(String message)
         {
             lblMessage.ForeColor = Color.DarkGreen;
-            lblMessage.Text = err;
+            lblMessage.Text = message;
             tmrMessage.Interval = 1500;
             tmrMessage.Stop();
             tmrMessage.Start();

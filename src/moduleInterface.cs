@@ -75,7 +75,7 @@ namespace LMControlV3
 
             byte readConfigCommandByte();
 
-            byte sendCondfigCommandByte();
+            byte sendConfigCommandByte();
 
 
         }

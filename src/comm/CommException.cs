@@ -8,8 +8,8 @@ namespace LMControlV3.comm
     /// </summary>
     class CommException : Exception
     {
-        public CommException(String p)
-            : base(p)
+        public CommException(String message)
+            : base(message)
         {
         }
     }

@@ -143,7 +143,7 @@ namespace LMControlV3.modules
             return 0x17;
         }
 
-        public virtual byte sendCondfigCommandByte()
+        public virtual byte sendConfigCommandByte()
         {
             return 0x37;
         }

@@ -142,7 +142,7 @@ namespace LMControlV3.modules
             return 0x17;
         }
 
-        public byte sendCondfigCommandByte()
+        public byte sendConfigCommandByte()
         {
             return 0x37;
         }

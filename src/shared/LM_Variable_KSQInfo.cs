@@ -20,7 +20,7 @@ namespace LMControlV3.shared
             int index = 0;
             int percentage;
             // Scales the current linearly so that maxCurrentmA maps to PWM 255.
-            double A = 255.0 / maxCurrentmA;
+            double pwmPerMA = 255.0 / maxCurrentmA;
             int incrementmA = maxCurrentmA / stepCount;
             int pwm;
 
@@ -28,7 +28,7 @@ namespace LMControlV3.shared
             // At 14 mA the PWM is round(5.1) = 5 and the label is "2 % (14 mA)".
             for (int mA = minCurrentmA; mA <= maxCurrentmA && index < stepCount; mA+= incrementmA)
             {
-                pwm = (byte)Math.Round(A * mA);
+                pwm = (byte)Math.Round(pwmPerMA * mA);
                 pwmValues[index] = (byte)pwm;
 
                 percentage = Convert.ToInt16(((double)mA / (double)maxCurrentmA) * 100);

@@ -53,7 +53,7 @@ namespace LMControlV3.shared
             byte[] seq = new byte[bytecount];
             byte curByte;
             int strParsed = 0;            
-            char[] cA = s.ToCharArray();            
+            char[] bits = s.ToCharArray();            
             // Bits are packed MSB first. When the string runs out in the middle of a byte, the
             // inner loop stops and that byte is shifted up, so its bits stay high-aligned.
             for (int i = 0; i < seq.Length; i++)
@@ -64,12 +64,12 @@ namespace LMControlV3.shared
                     curByte <<= 1;
                     // A string shorter than bytecount*8 makes later bytes read past the end and
                     // throw.
-                    if (cA[strParsed] == '1')
+                    if (bits[strParsed] == '1')
                     {
                         curByte++;
                     }
                     strParsed++;
-                    if (strParsed > cA.Length - 1)
+                    if (strParsed > bits.Length - 1)
                     {
                         curByte <<= 7 - j;
                         break;

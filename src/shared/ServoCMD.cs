@@ -66,7 +66,7 @@ namespace LMControlV3.shared
         /// Erstellt einen Befehl fuer den Hauptspeicher, von einem Raw-Strom (opcode und argument).
         /// </summary>
         /// <param name="q">Queue mit rohen Daten.</param>
-        public static ServoCMD createFromQeue(Queue<byte> q)
+        public static ServoCMD createFromQueue(Queue<byte> q)
         {
             // Reads one opcode byte, then Utils.bytesToIntFromQueue takes the argument, so the
             // queue must hold a whole record; Dequeue throws InvalidOperationException on an empty
@@ -208,7 +208,7 @@ namespace LMControlV3.shared
         public void addRaw(List<Byte> l)
         {
             // Each command is written as the opcode byte followed by the argument word from
-            // Utils.addWordToList, the same order createFromQeue reads it back.
+            // Utils.addWordToList, the same order createFromQueue reads it back.
             l.Add(opcode);
             Utils.addWordToList(argument, l);
         }
@@ -409,8 +409,8 @@ namespace LMControlV3.shared
             {
                 // The high byte holds the pulse in 10 µs steps. Example: 150 shows as 1500. Pulses
                 // are stored with 10 µs resolution.
-                int pulseMs = val1() * 10;
-                return presets.pulseToString(servoNr(), pulseMs);
+                int pulseUs = val1() * 10;
+                return presets.pulseToString(servoNr(), pulseUs);
             }
 
             public override string text()
@@ -473,14 +473,14 @@ namespace LMControlV3.shared
                 changeServoNr(ci.getServoIndex());
                 // The pulse is divided by 10 to fit one byte. Example: 1500 µs becomes 150. 2550
                 // µs is the largest pulse that survives the byte cast.
-                byte mediumval = (byte)(ci.getVal1() / 10);
+                byte pulseval = (byte)(ci.getVal1() / 10);
                 byte speedval = getSpeedByte(ci.getVal3Index());
                 // Changes the preset default speed for this servo as a side effect of reading the
                 // GUI.
                 presets.setDefaultSpeed(servoNr(), speedval);
                 // High byte is the pulse / 10, low byte the speed value. Example: 1500 µs at
                 // "Fast" gives 0x9664.
-                argument = mediumval;
+                argument = pulseval;
                 argument <<= 8; // 8 bits nach Links schieben
                 argument += speedval; // rechts (low byte)
             }

@@ -32,7 +32,7 @@ namespace LMControlV3.shared
             {
                 if (j < ccount)
                 {
-                    commands.Add(ServoCMD.createFromQeue(l));
+                    commands.Add(ServoCMD.createFromQueue(l));
                 }
                 else
                 {
