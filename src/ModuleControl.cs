@@ -472,9 +472,7 @@ namespace LMControlV3
             try
             {
                 // The millisecond part of the current time seeds the test config.
-                DateTime time = DateTime.Now;
-                int milli = time.Millisecond;
-                Random rand = new Random(milli);
+                Random rand = new Random(DateTime.Now.Millisecond);
                 byte[] testConf = new byte[m.getConfigLen()];
                 rand.NextBytes(testConf);
                 writeConfig(testConf, m);

@@ -265,7 +265,6 @@ namespace LMControlV3.gui {
             if (recv.Length < 3) {
                 throw new ModuleException("No Answer");
             }
-            byte cmd = recv[0];
             // Bytes 1 and 2 of the reply are combined into the pulse word.
             int rx = LMControlV3.utils.Utils.bytesToWord(recv[1], recv[2]);
             return rx;
@@ -328,7 +327,6 @@ namespace LMControlV3.gui {
             }
             // The dialog edits cmd in place. The list is redrawn after the dialog closes, whatever
             // result it returns.
-            LMControlV3.shared.ServoCMD tmp = cmd.clone();
             SQ_Command showConfig = new SQ_Command(cmd, def, modInterface);
             showConfig.StartPosition = FormStartPosition.CenterParent;
             showConfig.ShowDialog(this);
@@ -373,7 +371,7 @@ namespace LMControlV3.gui {
             // "Run Now" sends packet 141 with the current sequence index as its only payload byte.
             // A reply whose first byte is 6 counts as the acknowledgement.
             byte[] pck = LMControlV3.utils.Packets.buildPacket(
-                (byte)141,
+                141,
                     content, modInterface.getModule().getChecksumGen());
             try {
                 byte[] recv = modInterface.sendReceiveDirect(pck, 100);

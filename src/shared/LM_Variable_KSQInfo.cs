@@ -22,14 +22,12 @@ namespace LMControlV3.shared
             // Scales the current linearly so that maxCurrentmA maps to PWM 255.
             double pwmPerMA = 255.0 / maxCurrentmA;
             int incrementmA = maxCurrentmA / stepCount;
-            int pwm;
 
             // For 700 mA and 50 steps the increment is 14, giving 14..700 mA, exactly 50 entries.
             // At 14 mA the PWM is round(5.1) = 5 and the label is "2 % (14 mA)".
             for (int mA = minCurrentmA; mA <= maxCurrentmA && index < stepCount; mA+= incrementmA)
             {
-                pwm = (byte)Math.Round(pwmPerMA * mA);
-                pwmValues[index] = (byte)pwm;
+                pwmValues[index] = (byte)Math.Round(pwmPerMA * mA);
 
                 percentage = Convert.ToInt16(((double)mA / (double)maxCurrentmA) * 100);
                 names[index] = Convert.ToString(percentage) + " % (" + Convert.ToString(mA) + " mA)";

@@ -22,7 +22,7 @@ namespace LMControlV3.utils
         public static decimal bytesToDiv10DecimalFromQueue(Queue<byte> q)
         {
             UInt16 u = bytesToIntFromQueue(q);
-            decimal d = (Decimal)u;
+            decimal d = u;
             d /= 10;
             return d;
         }
@@ -95,7 +95,7 @@ namespace LMControlV3.utils
         /// <returns></returns>
         public static decimal intToDecimalDiv10(int x)
         {
-            decimal ret = (decimal)x;
+            decimal ret = x;
             ret /= 10.0M;
             return ret;
         }
